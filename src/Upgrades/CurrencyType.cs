@@ -1,0 +1,8 @@
+namespace Upgrades
+{
+    public enum CurrencyType
+    {
+        Money = 0,
+        Special,
+    }
+}

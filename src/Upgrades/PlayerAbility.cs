@@ -1,0 +1,8 @@
+namespace Upgrades
+{
+    public enum PlayerAbility
+    {
+        Carriage,
+        LifeCount,
+    }
+}
