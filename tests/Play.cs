@@ -1,4 +1,6 @@
-using System.Linq;
+using System;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -33,6 +35,22 @@ public static class Play
     public static string Text(string name)
     {
         return Get<Text>(name).text;
+    }
+
+    /// <summary>Starts the built example as README does, types the actions and gives what it printed.</summary>
+    public static string Example(params string[] actions)
+    {
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        using (var process = Process.Start(start))
+        {
+            process.StandardInput.Write(string.Join("\n", actions) + "\n");
+            process.StandardInput.Close();
+            return process.StandardOutput.ReadToEnd();
+        }
     }
 
     public static bool Logged(string line)

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Upgrades;
@@ -33,17 +31,7 @@ public class ShopTests
         Assert.Equal("6/6", Play.Text("LivesText"));
 
         // A restart of the program reads the level back from the PlayerPrefs file.
-        var example = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "example.dll"))
-        {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-        };
-        using (var process = Process.Start(example))
-        {
-            process.StandardInput.Write("scene Shop\nframes 1\n");
-            process.StandardInput.Close();
-            Assert.Contains("KennelLevel: Lvl. 4", process.StandardOutput.ReadToEnd());
-        }
+        Assert.Contains("KennelLevel: Lvl. 4", Play.Example("scene Shop", "frames 1"));
     }
 
     [Fact]
