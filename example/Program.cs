@@ -18,7 +18,15 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Do(line);
+            // As the engine does, an exception in the game's code is logged and the game goes on.
+            try
+            {
+                Do(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.GetType().Name + ": " + e.Message);
+            }
         }
     }
 
@@ -37,7 +45,7 @@ public static class Program
             Console.WriteLine(words[1] + " is at " + Engine.Find(words[1]).transform.position);
         else Console.WriteLine("Unknown action or name: " + line
             + " (click NAME, frames N, hit NAME OTHER, scene NAME, show, where NAME)");
-        if (words[0] != "show") Print(Texts().Where(a => !before.Contains(a)));
+        if (words[0] != "show") Print(Texts().Where(a => !before.Contains(a) && !a.EndsWith(": ")));
     }
 
     private static void Click(string name)

@@ -1,7 +1,6 @@
 // Stand-in for the store's billing service: there is no store here, so a purchase answers unpaid.
 // Only code among the tests sets Answer to anything else.
 using System;
-using UnityEngine;
 
 namespace UnityEngine.Purchasing
 {
