@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.Purchasing;
 
 public class Purchaser
@@ -17,10 +16,6 @@ public class Purchaser
             if (paid)
             {
                 skin.UnlockFromOutside();
-            }
-            else
-            {
-                Debug.Log("Purchase of " + productId + " did not go through");
             }
         });
     }

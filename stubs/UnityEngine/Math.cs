@@ -140,8 +140,8 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public float time;
-        public float value;
+        internal float time;
+        internal float value;
 
         public Keyframe(float time, float value)
         {

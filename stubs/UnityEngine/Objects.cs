@@ -144,7 +144,7 @@ namespace UnityEngine
 
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent { get { return _parent; } }
+        internal Transform parent { get { return _parent; } }
 
         public Vector3 position
         {
