@@ -28,6 +28,8 @@ public static class Program
                 Console.WriteLine(e.GetType().Name + ": " + e.Message);
             }
         }
+        // As the engine does at quit.
+        PlayerPrefs.Save();
     }
 
     public static void Do(string line)

@@ -109,8 +109,8 @@ public class Building : MonoBehaviour
     
         if (PlayerPrefs.GetInt("UPGRADES_TOTAL") >= 30)
         {
-            GoogleAchievements.UnlockGooglePlayAchievemnt
-                ("ACHIEVEMENT_ID_UPGRADES");
+            new Achievements.AchievementInfo("U want sum Upgrades?", "Buy 30 Upgrades In Total",
+                "UPGRADES_30", "YOUR_ACHIEVEMENT_ID_08").UnlockAchievement();
         }
     }
 

@@ -24,6 +24,7 @@ public class Functions
         {
             action(true);
         }
+        www.Dispose();
     }
 
     public static bool IsAppInstalled(string bundleID)
@@ -340,6 +341,7 @@ public class Functions
         else
         {
             canv.interactable = enable ? true : false;
+            canv.blocksRaycasts = enable;
             canv.alpha = endAlphaValue;
         }
     }
@@ -375,6 +377,7 @@ public class Functions
         else
         {
             canv.interactable = enable ? true : false;
+            canv.blocksRaycasts = enable;
             canv.alpha = endAlphaValue;
         }
     }

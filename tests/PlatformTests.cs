@@ -164,6 +164,15 @@ public class PlatformTests
         host.StartCoroutine(Functions.EnableCanvasGroup(group, 0f, false));
         Assert.False(group.interactable);
         Assert.Equal(0f, group.alpha);
+
+        // Shown at once after a timed hide, both groups take clicks again.
+        host.StartCoroutine(Functions.EnableCanvasGroup(group, 0.5f, false));
+        host.StartCoroutine(Functions.EnableCanvasGroupRealTime(realtimeGroup, 0.5f, false));
+        Play.Do("frames 35");
+        host.StartCoroutine(Functions.EnableCanvasGroup(group, 0f, true));
+        host.StartCoroutine(Functions.EnableCanvasGroupRealTime(realtimeGroup, 0f, true));
+        Assert.True(group.blocksRaycasts && group.alpha == 1f);
+        Assert.True(realtimeGroup.blocksRaycasts && realtimeGroup.alpha == 1f);
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class ShopTests
     public void BuyingRaisesLevelCostAndAbilityAndTheNextRunReadsIt()
     {
         Play.Start("Shop");
-        PlayerPrefs.SetInt("UPGRADES_TOTAL", 27);
+        PlayerPrefs.SetInt("UPGRADES_TOTAL", 28);
         Wallet.AddOrRemoveCurrency(CurrencyType.Money, 50);
         Play.Do("click Kennel");
         Assert.Equal("Current level: 1", Play.Text("WindowLevel"));
@@ -25,7 +25,9 @@ public class ShopTests
         Assert.Equal("Kennel/building_1", Play.Get<Image>("Kennel").sprite.name);
         Assert.Equal(6f, PlayerPrefs.GetFloat(Scenes.LifeCountPrefs));
         Assert.Contains(Engine.Log, a => a.StartsWith("Sound: buy"));
-        Assert.True(Play.Logged("Games platform: progress 100 of achievement ACHIEVEMENT_ID_UPGRADES (no platform here)"));
+        // The 30th upgrade unlocks the registered achievement, stored and reported once; the 31st adds nothing.
+        Assert.Equal(1, PlayerPrefs.GetInt("UPGRADES_30"));
+        Assert.Single(Engine.Log, a => a.Contains("achievement YOUR_ACHIEVEMENT_ID_08"));
 
         Play.Do("click Menu", "scene Game", "frames 1");
         Assert.Equal("6/6", Play.Text("LivesText"));

@@ -49,6 +49,11 @@ namespace UnityEngine
         }
 
         public string error { get; private set; }
+
+        /// <summary>The GET above has already let its connection go.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     public class AndroidJavaObject
