@@ -38,7 +38,7 @@ public class Skin
 
     public float Cost { get { return _cost; } }
 
-    public string UniquelName { get { return _uniqueName; } }
+    public string UniqueName { get { return _uniqueName; } }
 
     public string SpecialName { get { return _specialName; } }
 

@@ -29,9 +29,9 @@ public class Functions
 
     public static bool IsAppInstalled(string bundleID)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject launchIntent = null;
         try
         {
@@ -119,9 +119,9 @@ public class Functions
             while (i < 1.0f)
             {
                 i += Time.deltaTime * rate;
-                Vector3 currentsScale = Vector3.Lerp(startScale, endScale, i);
+                Vector3 currentScale = Vector3.Lerp(startScale, endScale, i);
 
-                rescaledObject.localScale = currentsScale;
+                rescaledObject.localScale = currentScale;
                 yield return null;
             }
         }
@@ -131,7 +131,7 @@ public class Functions
         }
     }
 
-    public static IEnumerator MoveObjectLocaly(Transform objectToMove, Vector3 startPos, Vector3 endPos, Vector3 bending, float time)
+    public static IEnumerator MoveObjectLocally(Transform objectToMove, Vector3 startPos, Vector3 endPos, Vector3 bending, float time)
     {
         if (time > 0)
         {
@@ -152,7 +152,7 @@ public class Functions
         }
     }
 
-    public static IEnumerator MoveObjectLocalyVertically(Transform objectToMove, Vector3 startPos, Vector3 endPos, Vector3 direction, float time)
+    public static IEnumerator MoveObjectLocallyVertically(Transform objectToMove, Vector3 startPos, Vector3 endPos, Vector3 direction, float time)
     {
         if (time > 0)
         {

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GoogleAchievements
 {
-    public static void UnlockGooglePlayAchievemnt(string _achievementID)
+    public static void UnlockGooglePlayAchievement(string achievementID)
     {
         // 100 means fully completed; the callback ignores whether the report succeeded.
-        UnityEngine.Social.ReportProgress(_achievementID, 100, success => { });
+        UnityEngine.Social.ReportProgress(achievementID, 100, success => { });
     }
 }

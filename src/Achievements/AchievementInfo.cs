@@ -35,9 +35,9 @@ namespace Achievements
             get { return (PlayerPrefs.GetInt(_playerPrefsName) == 1); }
         }
 
-        private void UnlockGooglePlayAchievemnt()
+        private void UnlockGooglePlayAchievement()
         {
-            GoogleAchievements.UnlockGooglePlayAchievemnt(_achievementID);
+            GoogleAchievements.UnlockGooglePlayAchievement(_achievementID);
         }
         
         public void UnlockAchievement()
@@ -48,7 +48,7 @@ namespace Achievements
                 return;
 
             PlayerPrefs.SetInt(_playerPrefsName, 1);
-            UnlockGooglePlayAchievemnt();
+            UnlockGooglePlayAchievement();
             // Save writes the prefs to disk now rather than at quit.
             PlayerPrefs.Save();
         }
