@@ -127,12 +127,12 @@ public class ChooseSkin : MonoBehaviour
 
     public Skin Current
     {
-        get { return this._skinsAvailable[this._imagesVisible[1]]; }
+        get { return _skinsAvailable[_imagesVisible[1]]; }
     }
 
     public Image CurrentImage
     {
-        get { return this._images[1]; }
+        get { return _images[1]; }
     }
 
     void Start ()
@@ -145,7 +145,7 @@ public class ChooseSkin : MonoBehaviour
 
     private IEnumerator FadeImage(Image image, float direction, Coroutine thisCoroutine)
     {
-        var sleepTime = new WaitForSeconds(0.0166666666666666666666666666666666f);
+        var sleepTime = new WaitForSeconds(1f / 60f);
 
         var fade = new Color(0f, 0f, 0f, 0.05f) * direction;
 
@@ -167,7 +167,7 @@ public class ChooseSkin : MonoBehaviour
 
     private IEnumerator ScrollingBackground(int imageID)
     {
-        var sleepTime = new WaitForSeconds(0.0083333333333333333333333333333333f);
+        var sleepTime = new WaitForSeconds(1f / 120f);
 
         float time = 0.5f;
 
@@ -240,7 +240,7 @@ public class ChooseSkin : MonoBehaviour
                 }
 
                 _costText.text += _skinsAvailable[_imagesVisible[1]].Cost.ToString()
-                    + ((int)_skinsAvailable[_imagesVisible[1]].Type == 0
+                    + (_skinsAvailable[_imagesVisible[1]].Type == CurrencyType.Money
                         ? " COOKIES" : " SPECIALS");
             }
         }
@@ -305,7 +305,7 @@ public class ChooseSkin : MonoBehaviour
         var toSpawn = Instantiate(_borderSkinPrefab, _imagePositions[Mathf.Abs(direction - 2)]
                 + Vector3.forward * 10f, Quaternion.identity);
 
-        toSpawn.rectTransform.SetParent(this._parentCanvas.transform.GetChild(0));
+        toSpawn.rectTransform.SetParent(_parentCanvas.transform.GetChild(0));
 
         toSpawn.rectTransform.localScale = _imageScales[0];
 

@@ -23,7 +23,7 @@ public class ChosenSkin : MonoBehaviour
 
     private IEnumerator Resize(int direction)
     {
-        var sleepTime = new WaitForSeconds(0.0166666666666666666666666666666666f);
+        var sleepTime = new WaitForSeconds(1f / 60f);
 
         if (direction == 1)
         {
@@ -66,9 +66,9 @@ public class ChosenSkin : MonoBehaviour
 
         _image.sprite = skin.Image;
 
-        _resize = StartCoroutine(this.Resize(1));
+        _resize = StartCoroutine(Resize(1));
         
-        if (this._nextScript == null)
+        if (_nextScript == null)
         {
             _loadLevelScript.ButtonClicked();
             return;
@@ -83,7 +83,7 @@ public class ChosenSkin : MonoBehaviour
     {
         if (_resize != null) return;
 
-        _resize = StartCoroutine(this.Resize(-1));
+        _resize = StartCoroutine(Resize(-1));
 
         _currentScript.gameObject.SetActive(true);
 

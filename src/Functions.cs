@@ -51,7 +51,7 @@ public class Functions
         int minutes = (int)(time / 60);
         int seconds = (int)(time % 60);
 
-        return string.Format("{00:00}:{1:00}", minutes, seconds);
+        return string.Format("{0:00}:{1:00}", minutes, seconds);
     }
 
     public static void LoadGame()
@@ -340,7 +340,7 @@ public class Functions
         }
         else
         {
-            canv.interactable = enable ? true : false;
+            canv.interactable = enable;
             canv.blocksRaycasts = enable;
             canv.alpha = endAlphaValue;
         }
@@ -376,7 +376,7 @@ public class Functions
         }
         else
         {
-            canv.interactable = enable ? true : false;
+            canv.interactable = enable;
             canv.blocksRaycasts = enable;
             canv.alpha = endAlphaValue;
         }

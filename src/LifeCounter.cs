@@ -24,7 +24,7 @@ public class LifeCounter : MonoBehaviour
         _textFeedback.text = _lifeCount.ToString() + "/" +
             _lifeCountMax.ToString();
 
-        _imageFeedback.fillAmount = (float)_lifeCount / (float)_lifeCountMax;
+        _imageFeedback.fillAmount = (float)_lifeCount / _lifeCountMax;
 
         runner.LifeDecremented += OnLifeDecremented;
     }
@@ -42,6 +42,6 @@ public class LifeCounter : MonoBehaviour
         _textFeedback.text = _lifeCount.ToString() + "/" + 
             _lifeCountMax.ToString();
 
-        _imageFeedback.fillAmount = (float)_lifeCount / (float)_lifeCountMax;
+        _imageFeedback.fillAmount = (float)_lifeCount / _lifeCountMax;
 	}
 }

@@ -45,8 +45,8 @@ namespace Upgrades
     public class BuildingInfo
     {
         [SerializeField] private Building _connectedBuilding;
-        [SerializeField] private int _currentCost = new int();
-        [SerializeField] private int _costDifference = new int();
+        [SerializeField] private int _currentCost;
+        [SerializeField] private int _costDifference;
         [SerializeField] private int _level = 1;
         [SerializeField] private PlayerProperty _ability = new PlayerProperty();
 
@@ -79,7 +79,6 @@ namespace Upgrades
             PlayerPrefs.SetInt(_connectedBuilding.Name + ".COST_DIFFERENCE", _costDifference);
 
             _ability.SetValueByPlayerPrefs();
-            PlayerPrefs.Save();
             PlayerPrefs.Save();
         }
     }
