@@ -17,7 +17,7 @@ public class Runner : MonoBehaviour
     private int _lifeCount;
     private int _carriedMoney;
 
-    public float LifePercent { get { return (float)_lifeCount / (float)_lifeCountMax; } }
+    public float LifePercent { get { return (float)_lifeCount / _lifeCountMax; } }
 
     public int CarriedMoney { get { return _carriedMoney; } set { _carriedMoney = value; } }
 
